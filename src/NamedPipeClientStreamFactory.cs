@@ -1,3 +1,4 @@
+using System;
 using System.IO.Pipes;
 using JetBrains.Annotations;
 using ZalriLio.SqlPrompt.Logging;
@@ -28,8 +29,10 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client
             const int connectionTimeoutInMs = 10000;
             clientStream.Connect(connectionTimeoutInMs);
             // Message mode can only be set after Connect, and it keeps each operation as one pipe
-            // message.
-            clientStream.ReadMode = PipeTransmissionMode.Message;
+            // message. Only Windows has it (Mono on Linux throws); one operation a connection
+            // loses nothing in byte mode.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                clientStream.ReadMode = PipeTransmissionMode.Message;
             return new NamedPipeStream(_logger, clientStream);
         }
     }

@@ -1,0 +1,9 @@
+namespace ZalriLio.SqlPrompt.SqlHistory.Storage.Api
+{
+    public enum SaveReason
+    {
+        Executed,
+        Closed,
+        AutoSaved
+    }
+}
