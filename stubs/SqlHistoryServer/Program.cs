@@ -1,7 +1,7 @@
 // Stand-in for the history server, which is not part of this code. It takes one operation a
 // connection on the pipe named by args[0] and appends it as a line (its type, then its message's
 // values, tab-separated) to the SQL history file, or to the tab history file for a starred state,
-// that the last initialize named. It ends when no initialized client is left.
+// that the last initialize named. It ends when a shutdown leaves no initialized client.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +18,7 @@ internal static class Program
         var clients = new HashSet<Guid>();
         InitializeMessage files = null;
         var listening = Listen(args[0]);
-        do
+        while (true)
         {
             listening.WaitForConnection();
             // The next instance listens before this one is read, so no queued connection is dropped.
@@ -28,23 +28,24 @@ internal static class Program
             using (connected)
                 operation = (Operation)new BinaryFormatter().Deserialize(connected);
 
-            var initialize = operation.Message as InitializeMessage;
-            if (initialize != null)
+            if (operation.Message is InitializeMessage initialize)
             {
                 clients.Add(initialize.ClientId);
                 files = initialize;
             }
-            var shutdown = operation.Message as ShutdownMessage;
-            if (shutdown != null)
+            if (operation.Message is ShutdownMessage shutdown)
                 clients.Remove(shutdown.ClientId);
 
-            if (files == null)
-                continue;
-            var values = operation.Message.GetType().GetProperties().Select(p => Format(p.GetValue(operation.Message)));
-            File.AppendAllText(
-                operation.Type == OperationType.SetStarredMessage ? files.TabHistoryFilePath : files.SqlHistoryFilePath,
-                operation.Type + "\t" + string.Join("\t", values) + Environment.NewLine);
-        } while (clients.Count > 0);
+            if (files != null)
+            {
+                var values = operation.Message.GetType().GetProperties().Select(p => Format(p.GetValue(operation.Message)));
+                File.AppendAllText(
+                    operation.Type == OperationType.SetStarredMessage ? files.TabHistoryFilePath : files.SqlHistoryFilePath,
+                    operation.Type + "\t" + string.Join("\t", values) + Environment.NewLine);
+            }
+            if (operation.Type == OperationType.ShutdownMessage && clients.Count == 0)
+                return;
+        }
     }
 
     private static NamedPipeServerStream Listen(string pipeName)
