@@ -49,6 +49,15 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client.Tests
 
         private static Process[] Servers() => Process.GetProcessesByName(_serverName);
 
+        private static void KillServers()
+        {
+            foreach (var server in Servers())
+            {
+                server.Kill();
+                server.WaitForExit();
+            }
+        }
+
         [Fact]
         public void Wiring_shares_the_background_process_and_makes_a_new_store_each_time()
         {
@@ -122,11 +131,7 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client.Tests
             var lines = WaitForLines(SqlHistoryFile, 2);
             Assert.Equal(1, lines.Count(line => line.StartsWith("InitializeMessage")));
 
-            foreach (var server in Servers())
-            {
-                server.Kill();
-                server.WaitForExit();
-            }
+            KillServers();
             store.Delete("second.sql");
 
             lines = WaitForLines(SqlHistoryFile, 4);
@@ -157,11 +162,7 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client.Tests
         public void Dispose()
         {
             // A test that failed half-way may leave its server running.
-            foreach (var server in Servers())
-            {
-                server.Kill();
-                server.WaitForExit();
-            }
+            KillServers();
             if (Directory.Exists(_dataHome))
                 Directory.Delete(_dataHome, true);
         }
