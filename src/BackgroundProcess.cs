@@ -33,6 +33,13 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client
         /// </summary>
         [NotNull]
         private readonly Guid _clientId;
+
+        /// <summary>
+        /// Held while the process is checked, started and initialized, so store operations on
+        /// several tasks start and initialize one server.
+        /// </summary>
+        [NotNull]
+        private readonly object _processLock = new object();
         
         public BackgroundProcess(
             [NotNull] IMessageSender messageSender,
@@ -47,22 +54,29 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client
 
         public void Initialize()
         {
-            CreateProcessIfRequired();
-            SendInitializeOperation();
+            lock (_processLock)
+            {
+                CreateProcessIfRequired();
+                SendInitializeOperation();
+            }
         }
 
         public void EnsureProcessIsRunning()
         {
             // The initialize message goes only to a process this call just started; one found
             // already running is assumed to hold its file paths.
-            if (CreateProcessIfRequired())
-                SendInitializeOperation();
+            lock (_processLock)
+            {
+                if (CreateProcessIfRequired())
+                    SendInitializeOperation();
+            }
         }
 
         private bool CreateProcessIfRequired()
         {
             // Any process with the server name counts as running, even one started by another
-            // client, and it replaces the previously held handle.
+            // client, and it replaces the previously held handle, which is released.
+            _process?.Dispose();
             _process = _processHelper.GetRunning(_processName);
             if (_process == null)
             {

@@ -9,8 +9,12 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client
         [CanBeNull]
         public Process GetRunning([NotNull] string processName)
         {
-            // If several processes share the name, the first one the system lists is used.
-            return Process.GetProcessesByName(processName).FirstOrDefault();
+            // If several processes share the name, the first one the system lists is used and the
+            // handles of the others are released.
+            var processes = Process.GetProcessesByName(processName);
+            foreach (var process in processes.Skip(1))
+                process.Dispose();
+            return processes.FirstOrDefault();
         }
 
         [NotNull]

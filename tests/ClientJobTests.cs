@@ -137,6 +137,14 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client.Tests
             lines = WaitForLines(SqlHistoryFile, 4);
             Assert.Equal(lines[0], lines[2]);
             Assert.Equal("DeleteMessage\tsecond.sql", lines[3]);
+
+            // Operations queued together while it is down start and initialize one server.
+            KillServers();
+            for (var i = 0; i < 8; i++)
+                store.Delete("third.sql");
+            lines = WaitForLines(SqlHistoryFile, 13);
+            Assert.Single(Servers());
+            Assert.Equal(3, lines.Count(line => line == lines[0]));
             _backgroundProcess.Shutdown();
         }
 
