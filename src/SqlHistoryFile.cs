@@ -59,12 +59,12 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client
             // never overwrites existing data.
             if (!_file.Exists(filePath))
             {
-                string filePath2 = Path.Combine(Options.GetPreviousVersionOptionsFolderPath(), filename);
-                if (_file.Exists(filePath2))
+                string previousVersionFilePath = Path.Combine(Options.GetPreviousVersionOptionsFolderPath(), filename);
+                if (_file.Exists(previousVersionFilePath))
                 {
                     // When the previous file is missing as well, the path is still returned, and
                     // creating the file is left to whoever opens it.
-                    _file.Copy(filePath2, filePath, true);
+                    _file.Copy(previousVersionFilePath, filePath, true);
                 }
             }
 
