@@ -31,7 +31,6 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client
         /// Generated once per instance and sent with both initialize and shutdown, so the server
         /// can pair the two messages from this client.
         /// </summary>
-        [NotNull]
         private readonly Guid _clientId;
 
         /// <summary>
