@@ -12,9 +12,9 @@ using ZalriLio.SqlPrompt.SqlHistory.Storage.Api;
 namespace ZalriLio.SqlPrompt.SqlHistory.Client.Tests
 {
     /// <summary>
-    /// Each job as a host runs it, against the stand-in server, in an options folder of its own.
+    /// The client as a host runs it, against the stand-in server, in an options folder of its own.
     /// </summary>
-    public sealed class ClientJobTests : IDisposable
+    public sealed class SqlHistoryClientTests : IDisposable
     {
         private const string _serverName = "ZalriLio.SqlPrompt.SqlHistory.Server";
 
@@ -22,7 +22,7 @@ namespace ZalriLio.SqlPrompt.SqlHistory.Client.Tests
         private readonly StandardKernel _kernel = new StandardKernel(new SqlHistoryClientModule());
         private readonly IBackgroundProcess _backgroundProcess;
 
-        public ClientJobTests()
+        public SqlHistoryClientTests()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
             _kernel.Bind<ILog>().To<ConsoleLog>();
